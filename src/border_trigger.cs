@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class border_trigger : MonoBehaviour 
+{
+    public Transform target;
+    public float destination;
+
+    public Back_Ground bg;
+
+    void OnTriggerEnter2D(Collider2D col)
+    {
+        if (col.name == "border_col")
+        {
+            // Moves target to this trigger's y plus destination. The figure set that matches this
+            // trigger's name is then rerolled.
+            target.localPosition = new Vector3(0,transform.localPosition.y + destination,0);
+
+            bg.Loop_Changed(transform.name);
+        }
+    }
+}
