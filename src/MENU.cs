@@ -89,6 +89,7 @@ public class MENU : MonoBehaviour
 				high_score.transform.GetChild (2).particleSystem.Stop ();
 				admob_next_show = Random.Range (3, 5);
 				replay_count = 3;
+				Network_Connection = Application.internetReachability != NetworkReachability.NotReachable;
 				StartCoroutine (Check_ADS_Status (0, false));
 		}
 
@@ -530,7 +531,7 @@ public class MENU : MonoBehaviour
 						
 														if (purchase.productId == "neogen_no_ads" && purchase.purchaseState == GooglePurchase.GooglePurchaseState.Purchased) {
 							
-																int no_ads_get = PlayerPrefs.GetInt ("neogen_no_ads");
+																int no_ads_get = PlayerPrefs.GetInt ("no_ads");
 							
 																if (no_ads_get == 0) {
 																		PlayerPrefs.SetInt ("no_ads", 1);
