@@ -353,6 +353,8 @@ namespace UnityEngine
 			finally { building = false; }
 			foreach (GameObject o in objects.ToList())
 				if (o.transform.parent_t == null) Wake(o);
+			// The load's own frame, at time 0, runs Start only.
+			Start_Pass();
 		}
 
 		static IEnumerable<Type> Types(Assembly a)
@@ -517,6 +519,17 @@ namespace UnityEngine
 			return objects.ToList().Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<T>().ToList());
 		}
 
+		// Start once, before the first Update.
+		static void Start_Pass()
+		{
+			foreach (MonoBehaviour b in Live<MonoBehaviour>())
+				if (b.enabled && !b.started && !b.destroyed && b.gameObject.activeInHierarchy)
+				{
+					b.started = true;
+					b.Call("Start");
+				}
+		}
+
 		public static void Run_Frames(int count)
 		{
 			for (int i = 0; i < count; i++) Run_Frame();
@@ -528,12 +541,7 @@ namespace UnityEngine
 			Time.Advance();
 			Input.Next_Frame();
 			Physics2D.Step(touching);
-			foreach (MonoBehaviour b in Live<MonoBehaviour>())
-				if (b.enabled && !b.started && !b.destroyed && b.gameObject.activeInHierarchy)
-				{
-					b.started = true;
-					b.Call("Start");
-				}
+			Start_Pass();
 			foreach (MonoBehaviour b in Live<MonoBehaviour>())
 				if (b.enabled && b.started && !b.destroyed && b.gameObject.activeInHierarchy) b.Call("Update");
 			foreach (Coroutine c in coroutines.ToList())
