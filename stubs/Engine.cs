@@ -23,18 +23,12 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
-		public static Object Instantiate(Object original)
-		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Engine.Clone(source);
-			return original is GameObject ? copy : copy.components[source.components.IndexOf((Component)original)];
-		}
+		// The scripts instantiate GameObjects only.
+		public static Object Instantiate(Object original) { return Engine.Clone((GameObject)original); }
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			GameObject source = original as GameObject ?? ((Component)original).gameObject;
-			GameObject copy = Engine.Clone(source, position);
-			return original is GameObject ? copy : copy.components[source.components.IndexOf((Component)original)];
+			return Engine.Clone((GameObject)original, position);
 		}
 
 		// Takes effect at the end of the frame, or t seconds of game time later.
