@@ -534,8 +534,8 @@ namespace UnityEngine
 			frame++;
 			Time.Advance();
 			Input.Next_Frame();
-			Physics2D.Step(touching);
 			Start_Pass();
+			Physics2D.Step(touching);
 			foreach (MonoBehaviour b in Live<MonoBehaviour>())
 				if (b.enabled && b.started && !b.destroyed && b.gameObject.activeInHierarchy) b.Call("Update");
 			foreach (Coroutine c in coroutines.ToList())

@@ -39,8 +39,8 @@ public abstract class Game_Test : IDisposable
 		Program.Wait(2.5f);
 	}
 
-	// Plays well for that many seconds: each draggable piece is dragged into the column of the
-	// collector of its colour.
+	// Plays well for that many seconds: each draggable piece on screen, and not under another, is
+	// dragged into the column of the collector of its colour.
 	protected static void Keep_Alive(float seconds)
 	{
 		Game_Manager gm = Find<Game_Manager>("Main Camera");
@@ -52,7 +52,8 @@ public abstract class Game_Test : IDisposable
 				Matcher m = gm._matchers.FirstOrDefault(k => k._type == el._color);
 				Vector3 at = piece.transform.position;
 				float x = m == null ? at.x : gm.columns[m.column_index].position.x;
-				if (el.can_drag && x != at.x) Program.Drag(at.x, at.y, x, at.y);
+				bool on_top = Mathf.Abs(at.y) < 6.4f && Physics2D.OverlapPoint(at, 1 << 8) == el.collider2D;
+				if (el.can_drag && x != at.x && on_top) Program.Drag(at.x, at.y, x, at.y);
 			}
 			Program.Wait(0.25f);
 		}
