@@ -19,6 +19,18 @@ public class Menu_Tests : Game_Test
 		for (int i = 0; i < 80 && !Find<MENU>("__MENU__")._active; i++) Program.Wait(0.1f);
 	}
 
+	// Launches with a folder holding one listed mp3 and opens the music list on it.
+	string Open_Music_List()
+	{
+		Launch();
+		string dir = Directory.CreateTempSubdirectory().FullName;
+		Mp3(Path.Combine(dir, "tone.mp3"), 1000000);
+		Find<MENU>("__MENU__")._Music_Player.folder_path = dir;
+		Program.Tap("music_player");
+		Program.Wait(1.1f);
+		return dir;
+	}
+
 	static string Score() { return Find<TextMesh>("3Dtext_current").text; }
 
 	// J13: replay after a loss starts a new game at score 0.
@@ -94,12 +106,7 @@ public class Menu_Tests : Game_Test
 	[Fact]
 	public void Music_List_Plays_Chosen_Track()
 	{
-		Launch();
-		string dir = Directory.CreateTempSubdirectory().FullName;
-		Mp3(Path.Combine(dir, "tone.mp3"), 1000000);
-		Find<MENU>("__MENU__")._Music_Player.folder_path = dir;
-		Program.Tap("music_player");
-		Program.Wait(1.1f);
+		string dir = Open_Music_List();
 		Assert.Equal("tone.mp3", Find<Music_Track>("track(Clone)").txt.text);
 		Find<Button>("track(Clone)").onClick.Invoke();
 		Program.Tap("close_music");
@@ -120,12 +127,7 @@ public class Menu_Tests : Game_Test
 	[Fact]
 	public void Music_Pulses_Visuals()
 	{
-		Launch();
-		string dir = Directory.CreateTempSubdirectory().FullName;
-		Mp3(Path.Combine(dir, "tone.mp3"), 1000000);
-		Find<MENU>("__MENU__")._Music_Player.folder_path = dir;
-		Program.Tap("music_player");
-		Program.Wait(1.1f);
+		string dir = Open_Music_List();
 		Program.Tap("track(Clone)");
 		Program.Wait(0.5f);
 		Assert.True(Music_Effect.packagedData > 0);
