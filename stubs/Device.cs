@@ -156,8 +156,12 @@ namespace UnityEngine
 
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
 		{
-			return Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.Live() && (layerMask & 1 << c.gameObject.layer) != 0
-				&& Math.Abs(point.x - c.bounds.center.x) * 2 <= c.bounds.size.x && Math.Abs(point.y - c.bounds.center.y) * 2 <= c.bounds.size.y);
+			return Object.FindObjectsOfType<Collider2D>().FirstOrDefault(c => c.Live() && (layerMask & 1 << c.gameObject.layer) != 0 && Holds(c.bounds, point));
+		}
+
+		static bool Holds(Bounds box, Vector2 point)
+		{
+			return Math.Abs(point.x - box.center.x) * 2 <= box.size.x && Math.Abs(point.y - box.center.y) * 2 <= box.size.y;
 		}
 
 		// Finds the overlapping pairs; a pair that starts to overlap gets OnTriggerEnter2D on both
