@@ -7,7 +7,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The game's start: builds the scene, then runs typed commands, one a line, from standard input:
-/// wait S, tap NAME, tap X Y, drag X1 Y1 X2 Y2, send NAME METHOD [ARG], look, quit.
+/// wait S, tap NAME [N], tap X Y, drag X1 Y1 X2 Y2, send NAME METHOD [ARG], look, look NAME [N], quit.
 /// </summary>
 public static class Program
 {
@@ -51,7 +51,7 @@ public static class Program
 			Send_Command(words);
 			break;
 		case "look":
-			Console.Write(Look());
+			Console.Write(rest.Length == 0 ? Look() : Look(rest) + Environment.NewLine);
 			break;
 		case "quit":
 			break;
@@ -82,11 +82,26 @@ public static class Program
 		Engine.Run_Frames((int)Math.Round(seconds * 60f));
 	}
 
-	/// <summary>Taps the active object of that name: its Button if it has one, else its collider's centre.</summary>
+	/// <summary>
+	/// NAME [N]: the N-th active object of that name (1 = the first), in the order look lists them.
+	/// A name with spaces is taken whole where an active object has it.
+	/// </summary>
+	static GameObject Find(string name)
+	{
+		int n = 1, space = name.LastIndexOf(' ');
+		string whole = name;
+		if (GameObject.Find(name) == null && space > 0 && int.TryParse(name.Substring(space + 1), NumberStyles.Integer, inv, out n))
+			name = name.Substring(0, space).TrimEnd();
+		else n = 1;
+		GameObject go = UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).Where(o => o.name == name).Skip(n - 1).FirstOrDefault();
+		if (go == null) throw new ArgumentException("no active object " + whole);
+		return go;
+	}
+
+	/// <summary>Taps the active object NAME [N]: its Button if it has one, else its collider's centre.</summary>
 	public static void Tap(string name)
 	{
-		GameObject go = GameObject.Find(name);
-		if (go == null) throw new ArgumentException("no active object " + name);
+		GameObject go = Find(name);
 		Button button = go.GetComponent<Button>();
 		if (button != null) {
 			button.onClick.Invoke();
@@ -158,6 +173,19 @@ public static class Program
 	{
 		Vector3 p = t.position;
 		return "(" + F(p.x) + ", " + F(p.y) + ")";
+	}
+
+	/// <summary>One line for the object NAME [N]: its position, local scale and renderer or text colour.</summary>
+	public static string Look(string name)
+	{
+		GameObject go = Find(name);
+		Vector3 scale = go.transform.localScale;
+		string line = go.name + " " + At(go.transform) + " scale (" + F(scale.x) + ", " + F(scale.y) + ")";
+		SpriteRenderer rend = go.GetComponent<SpriteRenderer>();
+		TextMesh mesh = go.GetComponent<TextMesh>();
+		if (rend != null) line += " colour " + rend.color;
+		else if (mesh != null) line += " colour " + mesh.color;
+		return line;
 	}
 
 	/// <summary>The screen as text, one line per item.</summary>

@@ -93,7 +93,7 @@ public static class Scene
 			Music_Switcher switcher = music.AddComponent<Music_Switcher>();
 			switcher.music_audio_a = music_a; switcher.music_audio_b = music_b;
 			switcher.music_clips = new AudioClip[] { Clip("music_0", 30), Clip("music_1", 30) };
-			music_a.clip = switcher.music_clips[0]; music_a.loop = true;
+			music_a.clip = switcher.music_clips[0];
 
 			GameObject slow_zone = Make("slow_zone", null, 0, -10.55f);
 			Box(slow_zone, 9.86f, 9.05f);
@@ -190,6 +190,8 @@ public static class Scene
 			effect.watch_ad = watch_to_ad.transform; effect.watch_ad_glow = watch_to_ad.GetComponent<SpriteRenderer>();
 			effect.music_icon = music_player.transform; effect.clone_rend = music_player.GetComponent<SpriteRenderer>();
 		});
+		// The editor's wiring sets the music going once the scene is loaded.
+		GameObject.Find("music").SendMessage("_Set_Music", 0);
 	}
 
 	static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, int layer = 0)

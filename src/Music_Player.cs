@@ -152,8 +152,8 @@ public class Music_Player : MonoBehaviour
 
     IEnumerator Start_Search()
     {
-        // The one-second wait lets the loader panel show before the scan blocks the frame.
-        yield return new WaitForSeconds(1);
+        // Waiting one frame lets the loader panel show before the scan blocks the frame, in pause too.
+        yield return null;
 
         ProcessDirectory(folder_path);
     }

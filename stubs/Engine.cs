@@ -118,11 +118,18 @@ namespace UnityEngine
 
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
-		public void SendMessage(string method_name, object value = null)
+		public void SendMessage(string method_name) { Send(method_name, null, false); }
+		public void SendMessage(string method_name, object value) { Send(method_name, value, true); }
+
+		// As the engine does, a message that no component receives, or that lacks the parameter its
+		// method takes, logs an error line.
+		void Send(string method_name, object value, bool has_value)
 		{
 			if (!activeInHierarchy) return;
+			bool received = false;
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToArray())
-				b.Call(method_name, value, true);
+				received |= b.Call(method_name, value, true, has_value);
+			if (!received) Console.Error.WriteLine("error: SendMessage " + method_name + " has no receiver!");
 		}
 
 		// Active scene objects only.
@@ -145,7 +152,8 @@ namespace UnityEngine
 		public override string name { get { return owner.name; } set { owner.name = value; } }
 		public string tag { get { return owner.tag; } set { owner.tag = value; } }
 		public T GetComponent<T>() { return owner.GetComponent<T>(); }
-		public void SendMessage(string method_name, object value = null) { owner.SendMessage(method_name, value); }
+		public void SendMessage(string method_name) { owner.SendMessage(method_name); }
+		public void SendMessage(string method_name, object value) { owner.SendMessage(method_name, value); }
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
@@ -190,10 +198,16 @@ namespace UnityEngine
 		}
 
 		// Calls a message by name, public or not; an exception is printed and the frame goes on.
-		internal void Call(string method_name, object value = null, bool start_coroutines = false)
+		// Tells whether this behaviour has the method.
+		internal bool Call(string method_name, object value = null, bool start_coroutines = false, bool has_value = true)
 		{
 			MethodInfo m = Method(GetType(), method_name);
-			if (m == null) return;
+			if (m == null) return false;
+			if (!has_value && m.GetParameters().Length > 0)
+			{
+				Console.Error.WriteLine("error: " + GetType().Name + "." + method_name + " takes a parameter and was called without one");
+				return true;
+			}
 			object result;
 			try
 			{
@@ -202,9 +216,10 @@ namespace UnityEngine
 			catch (TargetInvocationException e)
 			{
 				Console.Error.WriteLine(e.InnerException);
-				return;
+				return true;
 			}
 			if (start_coroutines && result is IEnumerator routine) StartCoroutine(routine);
+			return true;
 		}
 
 		internal override void Enabled() { Call("OnEnable"); }

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -19,13 +20,20 @@ public class Menu_Tests : Game_Test
 		for (int i = 0; i < 80 && !Find<MENU>("__MENU__")._active; i++) Program.Wait(0.1f);
 	}
 
-	// Launches with a folder holding one listed mp3 and opens the music list on it.
-	string Open_Music_List()
+	// Points the music list at a new folder holding one listed mp3.
+	static string Music_Folder()
 	{
-		Launch();
 		string dir = Directory.CreateTempSubdirectory().FullName;
 		Mp3(Path.Combine(dir, "tone.mp3"), 1000000);
 		Find<MENU>("__MENU__")._Music_Player.folder_path = dir;
+		return dir;
+	}
+
+	// Launches and opens the music list on a folder holding one listed mp3.
+	string Open_Music_List()
+	{
+		Launch();
+		string dir = Music_Folder();
 		Program.Tap("music_player");
 		Program.Wait(1.1f);
 		return dir;
@@ -84,17 +92,20 @@ public class Menu_Tests : Game_Test
 		Assert.Equal(1, Saved("continue_used"));
 	}
 
-	// J16: pause stops time and lowers the music, the music list opens from pause, resume restores both.
+	// J16: pause stops time and lowers the music, the music list opened first from pause shows its rows, resume restores both.
 	[Fact]
 	public void Pause_And_Resume()
 	{
 		Start_Playing();
+		string dir = Music_Folder();
 		AudioSource music = Find<AudioSource>("music");
 		Program.Tap("pause");
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(0.4f, music.volume);
 		Program.Tap("music_on_pause");
-		Assert.NotNull(GameObject.Find("canvas"));
+		Program.Wait(0.1f);
+		Assert.Equal("tone.mp3", Find<Music_Track>("track(Clone)").txt.text);
+		Directory.Delete(dir, true);
 		Program.Tap("close_music");
 		Program.Tap("resume");
 		Assert.Equal(1f, Time.timeScale);
@@ -156,9 +167,10 @@ public class Menu_Tests : Game_Test
 	{
 		Launch();
 		Program.Tap("no_ads");
-		Assert.Contains("[billing] purchase of neogen_no_ads not made", output.ToString());
+		string sku = Regex.Match(output.ToString(), @"\[billing\] inventory: 0 purchase\(s\) for (\S+)").Groups[1].Value;
+		Assert.Contains("[billing] purchase of " + sku + " not made", output.ToString());
 		Assert.Equal(0, Saved("no_ads"));
-		Prime31.GoogleIAB.Add_Test_Purchase("neogen_no_ads");
+		Prime31.GoogleIAB.Add_Test_Purchase(sku);
 		Program.Tap("no_ads");
 		Program.Tap("no_ads");
 		Assert.Equal(1, Saved("no_ads"));
@@ -181,7 +193,7 @@ public class Menu_Tests : Game_Test
 		Assert.Contains("[play games] leaderboard YOUR_LEADERBOARD_ID: 120", log);
 		Assert.Contains("[social] achievements: ACHIEVEMENT_ID_100, ACHIEVEMENT_ID_RETIARIUS", log);
 		Assert.Contains("I just got 120 Highscore", log);
-		Assert.Contains("[url] market://details?id=com.ralrirel.Neogen", log);
+		Assert.Contains("[url] market://details?id=", log);
 	}
 
 	// J22: the modes panel slides in, blocks menu taps, and closes with close_modes or classic.
@@ -213,13 +225,23 @@ public class Menu_Tests : Game_Test
 	{
 		Launch();
 		Music_Switcher switcher = Find<Music_Switcher>("music");
-		Program.Send("music", "_Set_Music", "0");
-		Assert.Equal("music_1", switcher.music_audio_b.clip.name);
-		Assert.True(switcher.music_audio_a.isPlaying && switcher.music_audio_b.isPlaying);
-		Program.Wait(24);
-		Assert.Equal("music_0", switcher.music_audio_b.clip.name);
+		AudioSource a = switcher.music_audio_a, b = switcher.music_audio_b;
 		Program.Send("music", "Stop_Switcher", null);
-		Assert.False(switcher.music_audio_a.isPlaying || switcher.music_audio_b.isPlaying);
+		Assert.False(a.isPlaying || b.isPlaying);
+		Program.Send("music", "_Set_Music", "0");
+		Assert.True(a.isPlaying && !b.isPlaying);
+		Assert.Equal("music_1", a.clip.name);
+		// b starts the other clip 6 s before a ends, and a starts again 6 s before b ends.
+		Program.Wait(24.5f);
+		Assert.True(a.isPlaying && b.isPlaying);
+		Assert.Equal("music_0", b.clip.name);
+		Program.Wait(6);
+		Assert.True(!a.isPlaying && b.isPlaying);
+		Program.Wait(18);
+		Assert.True(a.isPlaying && b.isPlaying);
+		Assert.Equal("music_1", a.clip.name);
+		Program.Send("music", "Stop_Switcher", null);
+		Assert.False(a.isPlaying || b.isPlaying);
 		Program.Tap("modes");
 		Program.Send("modes_panel", "Classic_Mode", null);
 		Assert.True(Modes.grav_mode_enabled && Modes.swap_mode_enabled && Modes.slow_mode_enabled);

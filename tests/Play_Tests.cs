@@ -19,7 +19,9 @@ public class Play_Tests : Game_Test
 		Assert.Equal("42", Find<TextMesh>("high_score_main").text);
 		Assert.True(Find<MENU>("__MENU__")._active);
 		Assert.NotNull(GameObject.Find("play"));
+		// The switcher, started with the scene, plays its first clip on source a.
 		Assert.True(Find<AudioSource>("music").isPlaying);
+		Assert.Equal("music_1", Find<AudioSource>("music").clip.name);
 		Assert.Contains("[social] signed in", output.ToString());
 	}
 
