@@ -138,11 +138,10 @@ public static class Program
 		Engine.Run_Frames(1);
 	}
 
-	/// <summary>SendMessage to the active object, with an int arg when it reads as one; then one frame.</summary>
+	/// <summary>SendMessage to the active object NAME [N], with an int arg when it reads as one; then one frame.</summary>
 	public static void Send(string name, string method, object arg)
 	{
-		GameObject go = GameObject.Find(name);
-		if (go == null) throw new ArgumentException("no active object " + name);
+		GameObject go = Find(name);
 		if (arg is string text && int.TryParse(text, NumberStyles.Integer, inv, out int number)) arg = number;
 		if (arg == null) go.SendMessage(method);
 		else go.SendMessage(method, arg);

@@ -35,7 +35,7 @@ public class Menu_Tests : Game_Test
 		Launch();
 		string dir = Music_Folder();
 		Program.Tap("music_player");
-		Program.Wait(1.1f);
+		Program.Wait(0.1f);
 		return dir;
 	}
 
