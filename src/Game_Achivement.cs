@@ -41,29 +41,29 @@ public class Game_Achivement : MonoBehaviour {
 
 	public void Check_Achivements_B(int high_score)
 	{
-		// The score bands do not overlap; scores below 100 report nothing.
-		if (high_score >= 100 && high_score < 300)
+		// Every band reached is reported, the lower ones too, so a score past several bands unlocks
+		// them all; scores below 100 report nothing.
+		if (high_score >= 100)
 		{
 			
 			Social.ReportProgress("ACHIEVEMENT_ID_100", 100, (bool success) => { });
-		}else
-			if (high_score >= 300 && high_score < 500)
+		}
+		if (high_score >= 300)
 		{
 			
 			Social.ReportProgress("ACHIEVEMENT_ID_300", 100, (bool success) => { });
 		}
-		else
-			if (high_score >= 500 && high_score < 1000)
+		if (high_score >= 500)
 		{
 			
 			Social.ReportProgress("ACHIEVEMENT_ID_500", 100, (bool success) => { });
-		}else
-			if (high_score >= 1000 && high_score < 1500)
+		}
+		if (high_score >= 1000)
 		{
 			
 			Social.ReportProgress("ACHIEVEMENT_ID_1000", 100, (bool success) => { });
-		}else
-			if (high_score >= 1500)
+		}
+		if (high_score >= 1500)
 		{
 			
 			Social.ReportProgress("ACHIEVEMENT_ID_1500", 100, (bool success) => { });

@@ -198,7 +198,7 @@ public class Game_Manager : MonoBehaviour {
 			}
 			// A drag into another column boosts the piece when that column's collector has its
 			// colour, and only this path feeds combos.
-			if(last_column != first_column){
+			if(last_column != null && last_column != first_column){
 				int _column_ = columns.IndexOf(last_column.transform);
 				// BOOST
 				for(int i = 0;i < _matchers.Length;++i){
@@ -411,9 +411,9 @@ public class Game_Manager : MonoBehaviour {
 		}
 	}
 	public IEnumerator Swap_Matchers(){
-		last_speed = global_speed;
+		float speed = global_speed;
 		global_speed = 2f;
-		last_spawn_time = spawn_time;
+		float spawn = spawn_time;
 		spawn_time = 2.25f;
 		int rnd_a = Random.Range (0, 4);
 		int rnd_b = Random.Range (0, 4);
@@ -430,15 +430,16 @@ public class Game_Manager : MonoBehaviour {
 		iTween.ValueTo(gameObject,iTween.Hash("from",0f,"to",1f,"time",3f,"onupdate","fade_core","easetype",iTween.EaseType.linear));
 		StartCoroutine(Attention(2f,_rnd_a,_rnd_b));
 		// Speed and spawn time are lowered for the three-second warning; the saved values are
-		// restored after both waits, before the swap.
+		// restored after both waits, before the swap, also as the ones Continue resumes at, since
+		// a game over during the warning saved the lowered ones.
 		yield return new WaitForSeconds(2f);
 		StartCoroutine(_matchers[_rnd_a].Laser_Anim());
 		StartCoroutine(_matchers[_rnd_b].Laser_Anim());
 		menu.Set_Sound(1f,0.55f,4);
 		generate = false;
 		yield return new WaitForSeconds(1f);
-		global_speed = last_speed;
-		spawn_time = last_spawn_time;
+		global_speed = last_speed = speed;
+		spawn_time = last_spawn_time = spawn;
 		if(game_ready){
 			Swap_Elements(_matchers[rnd_a].transform,_matchers[rnd_b].transform);
 			generate = true;
@@ -500,11 +501,14 @@ public class Game_Manager : MonoBehaviour {
 		for(int i = 0;i < _matchers.Length;++i){
 			_matchers[i].collider2D.enabled = true;
 		}
-		generate = true;
-		Colliders_Activating(false);
-		Direction();
-		StopCoroutine("Generate_Elements");
-		StartCoroutine("Generate_Elements");
+		// After a game over during the flip, spawning stays off and the direction it set stays.
+		if(game_ready){
+			generate = true;
+			Colliders_Activating(false);
+			Direction();
+			StopCoroutine("Generate_Elements");
+			StartCoroutine("Generate_Elements");
+		}
 	}
 	/// <summary>
 	/// direction false means pieces fall down (global_direction -1) and collectors sit at y 5.1;

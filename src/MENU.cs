@@ -633,7 +633,7 @@ public class MENU : MonoBehaviour
 				Social.localUser.Authenticate ((bool success) => {						
 				});    
 				yield return new WaitForSeconds (2f);
-				StartCoroutine (sparks_anim ());
+				StartCoroutine ("sparks_anim");
 				splash.SetActive (false);
 		}
 
@@ -650,7 +650,7 @@ public class MENU : MonoBehaviour
 				_audio.Play ();
 				yield return new WaitForSeconds (Random.Range (3, 5));
 				if (_active) {
-						StartCoroutine (sparks_anim ());
+						StartCoroutine ("sparks_anim");
 				}
 		}
 
@@ -726,7 +726,7 @@ public class MENU : MonoBehaviour
     void Set_Ads ()
     {
         admob_next_show--;
-        if (admob_next_show == 0)
+        if (admob_next_show <= 0)
         {
             if (Network_Connection)
             {

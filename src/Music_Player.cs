@@ -130,22 +130,28 @@ public class Music_Player : MonoBehaviour
 
     /// <summary>
     /// Walks the tree depth first on the main thread, listing each folder's files before its
-    /// subfolders. Exceptions from GetFiles or GetDirectories are not caught here. loader_container
-    /// is hidden at the end of every call, nested ones included.
+    /// subfolders. A folder it may not read is skipped and the walk goes on. loader_container is
+    /// hidden at the end of every call, nested ones included.
     /// </summary>
     public void ProcessDirectory(string targetDirectory)
     {
-		string[] fileEntries = Directory.GetFiles(targetDirectory);
-		foreach(string fileName in fileEntries)
+		try
 		{
-        	Get_Track(fileName);
-		}
+			string[] fileEntries = Directory.GetFiles(targetDirectory);
+			foreach(string fileName in fileEntries)
+			{
+	        	Get_Track(fileName);
+			}
  
-        string[] subdirectoryEntries = Directory.GetDirectories(targetDirectory);
-        foreach(string subdirectory in subdirectoryEntries)
-        {
-            ProcessDirectory(subdirectory);
-        }
+	        string[] subdirectoryEntries = Directory.GetDirectories(targetDirectory);
+	        foreach(string subdirectory in subdirectoryEntries)
+	        {
+	            ProcessDirectory(subdirectory);
+	        }
+		}
+		catch (System.UnauthorizedAccessException)
+		{
+		}
 
         loader_container.SetActive(false);
     }
@@ -184,6 +190,8 @@ public class Music_Player : MonoBehaviour
 
         ready = true;
         loader_container.SetActive(false);
+
+        if (current_track.error != null) yield break;
 
         last_track_name = _name;
 

@@ -82,11 +82,13 @@ namespace UnityEngine
 	{
 		string path;
 		public bool isDone { get; private set; }
+		public string error { get; private set; }
 
-		// Only "file:" URLs: there is no network here.
+		// Only "file:" URLs: there is no network here. error is null once the file could be read.
 		public WWW(string url)
 		{
 			path = "/" + url.Substring("file:".Length).TrimStart('/');
+			try { File.OpenRead(path).Dispose(); } catch (Exception e) { error = e.Message; }
 			isDone = true;
 		}
 

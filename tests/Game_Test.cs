@@ -8,18 +8,19 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the scene that host/ builds, with its own PlayerPrefs file, and reads what
-// the stand-in services print.
+// the stand-in services print and the errors the engine stand-in logs.
 public abstract class Game_Test : IDisposable
 {
 	protected string prefs_file = Path.GetTempFileName();
-	protected StringWriter output = new StringWriter();
-	TextWriter console_out = Console.Out;
+	protected StringWriter output = new StringWriter(), errors = new StringWriter();
+	TextWriter console_out = Console.Out, console_error = Console.Error;
 
-	protected Game_Test() { Console.SetOut(output); }
+	protected Game_Test() { Console.SetOut(output); Console.SetError(errors); }
 
 	public void Dispose()
 	{
 		Console.SetOut(console_out);
+		Console.SetError(console_error);
 		File.Delete(prefs_file);
 	}
 

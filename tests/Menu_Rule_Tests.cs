@@ -28,13 +28,14 @@ public class Menu_Rule_Tests : Game_Test
 		Assert.Equal(100, Saved("games_played"));
 	}
 
-	// Scores report their band from 100, 300, 500, 1000 and 1500, nothing below 100.
+	// Scores report every band reached from 100, 300, 500, 1000 and 1500, nothing below 100.
 	[Fact]
 	public void Score_Bands()
 	{
 		Scene.Build(prefs_file);
 		Bands(Find<Game_Achivement>("__MENU__").Check_Achivements_B,
-			"0", "99", "100 100", "299 100", "300 300", "499 300", "500 500", "999 500", "1000 1000", "1499 1000", "1500 1500");
+			"0", "99", "100 100", "299 100", "300 100 300", "499 100 300", "500 100 300 500", "999 100 300 500",
+			"1000 100 300 500 1000", "1499 100 300 500 1000", "1500 100 300 500 1000 1500");
 	}
 
 	// Continues report their band from 10, 20, 30 and 50, nothing below 10.
@@ -48,7 +49,7 @@ public class Menu_Rule_Tests : Game_Test
 		Assert.Equal(50, Saved("continue_used"));
 	}
 
-	// Only files of at least 1,000,000 bytes with extension exactly ".mp3" are listed, subfolders included.
+	// Only files of at least 1,000,000 bytes with extension exactly ".mp3" are listed, subfolders included, past a folder it may not read.
 	[Fact]
 	public void Music_Filter()
 	{
@@ -58,6 +59,8 @@ public class Menu_Rule_Tests : Game_Test
 		Menu_Tests.Mp3(Path.Combine(dir, "small.mp3"), 999999);
 		Menu_Tests.Mp3(Path.Combine(dir, "caps.MP3"), 1000000);
 		Menu_Tests.Mp3(Path.Combine(dir, "sub", "deep.mp3"), 1000000);
+		// Not listable here even as root, as Android's /storage/emulated is not for an app.
+		Directory.CreateSymbolicLink(Path.Combine(dir, "locked"), "/proc/1/map_files");
 		Music_Player player = Find<MENU>("__MENU__")._Music_Player;
 		player.ProcessDirectory(dir);
 		Assert.Equal(2, player.track_count);

@@ -15,7 +15,7 @@ public class Menu_Tests : Game_Test
 		File.WriteAllBytes(path, bytes);
 	}
 
-	static void Lose()
+	internal static void Lose()
 	{
 		for (int i = 0; i < 80 && !Find<MENU>("__MENU__")._active; i++) Program.Wait(0.1f);
 	}

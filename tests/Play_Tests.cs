@@ -10,6 +10,14 @@ public class Play_Tests : Game_Test
 		while (Time.time < end && Game_Manager.game_ready) Keep_Alive(0.25f);
 	}
 
+	// Loses as a player does, by tapping an enemy piece put beside the columns.
+	static void Tap_Enemy()
+	{
+		GameObject enemy = (GameObject)GameObject.Instantiate(Find<Game_Manager>("Main Camera").elements_pref_enemy[1], new Vector3(3.4f, 0, 0), Quaternion.identity);
+		Program.Wait(0.02f);
+		Program.Tap(3.4f, enemy.transform.position.y);
+	}
+
 	// J1: after the splash the menu is live, shows the saved high score, plays music and signs in.
 	[Fact]
 	public void Launch_Shows_Menu()
@@ -77,7 +85,7 @@ public class Play_Tests : Game_Test
 		Assert.Equal(1.384f, Game_Manager.spawn_time, 4);
 	}
 
-	// J5: a dragged piece follows the finger's column; dropped over its own collector's column it is boosted.
+	// J5: a dragged piece follows the finger's column, also when released beside them; dropped over its own collector's column it is boosted.
 	[Fact]
 	public void Drag_Moves_Piece()
 	{
@@ -91,6 +99,9 @@ public class Play_Tests : Game_Test
 		Program.Drag(at.x, at.y, other, at.y);
 		Assert.Equal(other, el.transform.position.x);
 		Assert.True(el.can_drag);
+		at = el.transform.position;
+		Program.Drag(at.x, at.y, 3.5f, 0);
+		Assert.Equal("", errors.ToString());
 		at = el.transform.position;
 		Program.Drag(at.x, at.y, home, at.y);
 		Assert.Equal(home, el.transform.position.x);
@@ -166,6 +177,40 @@ public class Play_Tests : Game_Test
 		Program.Wait(1.5f);
 		Assert.Equal(5.1f, GameObject.Find("matchers").transform.position.y, 3);
 		Assert.InRange(Pieces().Except(old).Single().transform.position.y, -7.1f, -2);
+	}
+
+	// J9, J15: a loss during the swap warning, then a video, resumes at the game's speed and spawn rate, not the warning's.
+	[Fact]
+	public void Loss_During_Swap_Continues_At_Game_Speed()
+	{
+		Random.InitState(6);
+		Start_Playing();
+		Play_For(18);
+		float speed = 0, spawn = 0;
+		for (; Game_Manager.global_speed > 2.5f; Keep_Alive(0.25f)) { speed = Game_Manager.global_speed; spawn = Game_Manager.spawn_time; }
+		Tap_Enemy();
+		Menu_Tests.Lose();
+		Program.Tap("watch_to_ad");
+		Program.Wait(1.5f);
+		Assert.True(Game_Manager.game_ready);
+		Assert.True(Game_Manager.global_speed >= speed);
+		Assert.True(Game_Manager.spawn_time <= spawn);
+	}
+
+	// J10: a loss during the flip stops its spawning and flip, so the next game's pieces fall down.
+	[Fact]
+	public void Loss_During_Flip_Keeps_Direction()
+	{
+		Random.InitState(6);
+		Start_Playing();
+		Game_Manager gm = Find<Game_Manager>("Main Camera");
+		Play_For(29);
+		while (gm.generate) Keep_Alive(0.25f);
+		Tap_Enemy();
+		Program.Wait(2);
+		Assert.False(Game_Manager.game_ready);
+		Assert.Empty(Pieces());
+		Assert.Equal(-1, Game_Manager.global_direction);
 	}
 
 	// J11: 40 s in, the slow zone slides in, pieces inside it move at 0.6 speed and combos pause.
