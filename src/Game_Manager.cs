@@ -494,14 +494,15 @@ public class Game_Manager : MonoBehaviour {
 		}
 		yield return new WaitForSeconds(1f);
 		// gravity_destination still holds the value for the old direction here; Direction() below
-		// flips it for the next change.
-		iTween.MoveTo(_matcher_container.gameObject,iTween.Hash("y",gravity_destination,"time",0.5f,"easetype",iTween.EaseType.easeInBack));
+		// flips it for the next change. After a game over the collectors stay where it sent them.
+		if(game_ready)
+			iTween.MoveTo(_matcher_container.gameObject,iTween.Hash("y",gravity_destination,"time",0.5f,"easetype",iTween.EaseType.easeInBack));
 		menu.Set_Sound(1f,1f,6);
 		yield return new WaitForSeconds(0.5f);
 		for(int i = 0;i < _matchers.Length;++i){
 			_matchers[i].collider2D.enabled = true;
 		}
-		// After a game over during the flip, spawning stays off and the direction it set stays.
+		// After a game over, spawning stays off and the direction _Game_OVER set stays.
 		if(game_ready){
 			generate = true;
 			Colliders_Activating(false);

@@ -197,7 +197,7 @@ public class Play_Tests : Game_Test
 		Assert.True(Game_Manager.spawn_time <= spawn);
 	}
 
-	// J10: a loss during the flip stops its spawning and flip, so the next game's pieces fall down.
+	// J10: a loss early in the flip stops its move, spawning and flip, so the next game's pieces fall down to the collectors.
 	[Fact]
 	public void Loss_During_Flip_Keeps_Direction()
 	{
@@ -211,6 +211,7 @@ public class Play_Tests : Game_Test
 		Assert.False(Game_Manager.game_ready);
 		Assert.Empty(Pieces());
 		Assert.Equal(-1, Game_Manager.global_direction);
+		Assert.Equal(-5.1f, GameObject.Find("matchers").transform.position.y, 3);
 	}
 
 	// J11: 40 s in, the slow zone slides in, pieces inside it move at 0.6 speed and combos pause.
