@@ -43,7 +43,7 @@ public class Game_Manager : MonoBehaviour {
 						elements_pref_enemy;
 	// BACKGROUND
 	public Transform spawn_back_pos;
-	public GameObject[] back_objs;
+	public GameObject[] backpieces;
 	// ------------
 	// ASSETS
 	public GameObject background;
@@ -118,14 +118,14 @@ public class Game_Manager : MonoBehaviour {
 		selection_particle.renderer.sortingLayerName = "menu";
 	}
 	void Update() {
-		Vector3 _ = Camera.main.ScreenToWorldPoint (Input.mousePosition);
-		_ = new Vector3 (_.x,_.y,0f);
+		Vector3 pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
+		pos = new Vector3 (pos.x,pos.y,0f);
 
 		if (game_ready && Input.GetMouseButtonDown(0)) {
-			current_col = Physics2D.OverlapPoint(new Vector2 (_.x,_.y),lm_el);
+			current_col = Physics2D.OverlapPoint(new Vector2 (pos.x,pos.y),lm_el);
 			if(current_col != null){
-				first_column = Physics2D.OverlapPoint(new Vector2 (_.x,_.y),lm_column);
-				first_touch = _;
+				first_column = Physics2D.OverlapPoint(new Vector2 (pos.x,pos.y),lm_column);
+				first_touch = pos;
 				new_column = first_column;
 				Element el = current_col.GetComponent<Element>();
 				el.Select(menu);
@@ -138,7 +138,7 @@ public class Game_Manager : MonoBehaviour {
 			}
 		} 
 		if(game_ready && current_col != null && Input.GetMouseButton(0)){
-			last_column = Physics2D.OverlapPoint(new Vector2 (_.x,_.y),lm_column);
+			last_column = Physics2D.OverlapPoint(new Vector2 (pos.x,pos.y),lm_column);
 			if(last_column != null && current_col.GetComponent<Element>().can_drag){
 				current_col.transform.position = new Vector3(last_column.transform.position.x,current_col.transform.position.y,0f);
 				selection_particle.transform.position = current_col.transform.position ;
@@ -162,34 +162,34 @@ public class Game_Manager : MonoBehaviour {
 			// Restores the piece's flip to match the current gravity, with y scale =
 			// -global_direction.
 			current_col.transform.localScale = new Vector3(1f,-1f * global_direction,1f);
-			last_touch = _;
+			last_touch = pos;
 			// A swipe counts only when the finger ends in the column it started in, moved more
 			// than 0.3 horizontally and less than 0.35 vertically; it then shifts the piece one
 			// column, unless already at the edge.
 			if(last_column == first_column && Mathf.Abs(first_touch.x - last_touch.x) > 0.3f && Mathf.Abs(first_touch.y - last_touch.y) < 0.35f){
-				int _column_ = -1;
+				int column_index = -1;
 				if(first_touch.x < last_touch.x){
 					// SWIPE TO RIGHT
-					_column_ = columns.IndexOf(last_column.transform);
-					if(_column_ != columns.Count - 1){
+					column_index = columns.IndexOf(last_column.transform);
+					if(column_index != columns.Count - 1){
 						// CANT BE COLUMN
-						current_col.transform.position = new Vector3(columns[_column_+1].transform.position.x,current_col.transform.position.y,0f);
-						int rn = _column_ + 1;
+						current_col.transform.position = new Vector3(columns[column_index+1].transform.position.x,current_col.transform.position.y,0f);
+						int next_index = column_index + 1;
 						for(int i = 0;i < _matchers.Length;++i){
-							if(_matchers[i].column_index == rn && _matchers[i]._type == current_col.GetComponent<Element>()._color){
+							if(_matchers[i].column_index == next_index && _matchers[i]._type == current_col.GetComponent<Element>()._color){
 								current_col.GetComponent<Element>().Boost(1);
 							}
 						}
 					}
 				}else if(first_touch.x > last_touch.x){
 					// SWIPE TO LEFT
-					_column_ = columns.IndexOf(last_column.transform);
-					if(_column_ != 0){
+					column_index = columns.IndexOf(last_column.transform);
+					if(column_index != 0){
 						// CANT BE COLUMN
-						current_col.transform.position = new Vector3(columns[_column_-1].transform.position.x,current_col.transform.position.y,0f);
-						int rn = _column_ - 1;
+						current_col.transform.position = new Vector3(columns[column_index-1].transform.position.x,current_col.transform.position.y,0f);
+						int next_index = column_index - 1;
 						for(int i = 0;i < _matchers.Length;++i){
-							if(_matchers[i].column_index == rn && _matchers[i]._type == current_col.GetComponent<Element>()._color){
+							if(_matchers[i].column_index == next_index && _matchers[i]._type == current_col.GetComponent<Element>()._color){
 								current_col.GetComponent<Element>().Boost(1);
 							}
 						}
@@ -199,10 +199,10 @@ public class Game_Manager : MonoBehaviour {
 			// A drag into another column boosts the piece when that column's collector has its
 			// colour, and only this path feeds combos.
 			if(last_column != null && last_column != first_column){
-				int _column_ = columns.IndexOf(last_column.transform);
+				int column_index = columns.IndexOf(last_column.transform);
 				// BOOST
 				for(int i = 0;i < _matchers.Length;++i){
-					if(_matchers[i].column_index == _column_ && _matchers[i]._type == current_col.GetComponent<Element>()._color){
+					if(_matchers[i].column_index == column_index && _matchers[i]._type == current_col.GetComponent<Element>()._color){
 						Element el = current_col.GetComponent<Element>();
 						el.Boost(1);
 						if(combo_ready){
@@ -210,13 +210,13 @@ public class Game_Manager : MonoBehaviour {
 							// A combo text appears on the third match in a row within the same
 							// height band; Combo_Check later resets the count.
 							if(combo_status == 3){
-								GameObject _t = Instantiate(text_prefab,el.transform.position,Quaternion.identity) as GameObject;
-								_t.GetComponent<TextMesh>().color = el.figure_color;
+								GameObject combo_text = Instantiate(text_prefab,el.transform.position,Quaternion.identity) as GameObject;
+								combo_text.GetComponent<TextMesh>().color = el.figure_color;
 								if(combo_mode == 2){
-									_t.GetComponent<TextMesh>().text = "2X";
+									combo_text.GetComponent<TextMesh>().text = "2X";
 								}
 								if(combo_mode == 3){
-									_t.GetComponent<TextMesh>().text = "3X";
+									combo_text.GetComponent<TextMesh>().text = "3X";
 								}
 							}
 						}
@@ -290,9 +290,9 @@ public class Game_Manager : MonoBehaviour {
 		time_swap = 0f;
 		time_slow = 0f;
 		global_direction = -1;
-		GameObject[] _objs = GameObject.FindGameObjectsWithTag("Player");
-		for(int i = 0;i < _objs.Length;++i){
-			Destroy(_objs[i]);
+		GameObject[] pieces = GameObject.FindGameObjectsWithTag("Player");
+		for(int i = 0;i < pieces.Length;++i){
+			Destroy(pieces[i]);
 		}
 
 		// UPDATE MATCHERS
@@ -358,22 +358,22 @@ public class Game_Manager : MonoBehaviour {
 		mode = order.GET_MODE (wave_count);
 		switch (mode) {
 		case 1:
-			GameObject go = Instantiate (elements_pref [rnd_2], vec, Quaternion.identity) as GameObject;
+			Instantiate (elements_pref [rnd_2], vec, Quaternion.identity);
 			break;
 		case 2:
-			GameObject go2 = Instantiate (elements_pref_2 [rnd_2], vec, Quaternion.identity) as GameObject;
+			Instantiate (elements_pref_2 [rnd_2], vec, Quaternion.identity);
 			break;
 		case 3:
-			GameObject go3 = Instantiate (elements_pref_3 [rnd_2], vec, Quaternion.identity) as GameObject;
+			Instantiate (elements_pref_3 [rnd_2], vec, Quaternion.identity);
 			break;
 		case 4:
-			GameObject go4 = Instantiate (elements_pref_4 [rnd_2], vec, Quaternion.identity) as GameObject;
+			Instantiate (elements_pref_4 [rnd_2], vec, Quaternion.identity);
 			break;
 		case 5:
-			GameObject go5 = Instantiate (elements_pref_5 [rnd_2], vec, Quaternion.identity) as GameObject;
+			Instantiate (elements_pref_5 [rnd_2], vec, Quaternion.identity);
 			break;
 		case 6:
-			GameObject go6 = Instantiate (elements_pref_enemy [rnd_2], vec, Quaternion.identity) as GameObject;
+			Instantiate (elements_pref_enemy [rnd_2], vec, Quaternion.identity);
 			break;
 		}
 		wave_count++;
@@ -469,9 +469,9 @@ public class Game_Manager : MonoBehaviour {
 	/// positions tween over 0.4 seconds.
 	/// </summary>
 	private void Swap_Elements(Transform first,Transform last){
-		int _col_ = first.GetComponent<Matcher> ().column_index;
+		int first_index = first.GetComponent<Matcher> ().column_index;
 		first.GetComponent<Matcher> ().column_index = last.GetComponent<Matcher> ().column_index;
-		last.GetComponent<Matcher> ().column_index = _col_;
+		last.GetComponent<Matcher> ().column_index = first_index;
 		Vector3 first_vec = first.localPosition;
 		Vector3 last_vec = last.localPosition;
 		iTween.MoveTo(first.gameObject,iTween.Hash("x",last_vec.x,"islocal",true,"time",0.4f,"easetype",iTween.EaseType.easeOutCubic));
@@ -628,7 +628,7 @@ public class Game_Manager : MonoBehaviour {
 	public IEnumerator Tutor_1 ()
 	{
 		Vector3 vec = new Vector3(columns[0].position.x,spawn_up_point.position.y,0f);
-		GameObject go = Instantiate(menu.tutor_el,vec,Quaternion.identity) as GameObject;
+		Instantiate(menu.tutor_el,vec,Quaternion.identity);
 		yield return new WaitForSeconds(0.6f);
 	}
 }
