@@ -17,7 +17,6 @@ public class Spawn_Order : MonoBehaviour
     public int GET_MODE(int wave)
     {
         int mode = 1;
-        int random = 0;
         if (wave < 15)
         {
             mode = 1;
@@ -29,30 +28,22 @@ public class Spawn_Order : MonoBehaviour
             array = new int[] { 1, 1, 1, 1, 1, 2, 2, 2, 2, 6 };
             // The int overload of Random.Range excludes its maximum, so the index stays inside the
             // array.
-            random = array[Random.Range(0, array.Length)];
-
-            mode = random;
+            mode = array[Random.Range(0, array.Length)];
         }
         else if (wave >= 35 && wave < 55)
         {
             array = new int[] { 1, 1, 1, 1, 1, 2, 2, 2, 2, 3, 3, 3, 3, 6 };
-            random = array[Random.Range(0, array.Length)];
-
-            mode = random;
+            mode = array[Random.Range(0, array.Length)];
         }
         else if (wave >= 55 && wave < 75)
         {
             array = new int[] { 1, 1, 1, 2, 2, 2, 3, 3, 3, 3, 4, 4, 4, 6 };
-            random = array[Random.Range(0, array.Length)];
-
-            mode = random;
+            mode = array[Random.Range(0, array.Length)];
         }
         else if (wave >= 75)
         {
             array = new int[] { 1, 1, 1, 2, 2, 2, 3, 3, 3, 3, 4, 4, 4, 5, 5, 5, 5, 6 };
-            random = array[Random.Range(0, array.Length)];
-
-            mode = random;
+            mode = array[Random.Range(0, array.Length)];
         }
 
 		// Pacing bands have their own limits (60, 150, 380...), separate from the mode bands. A

@@ -59,9 +59,7 @@ public class tutor_1_el : MonoBehaviour
     {
         el.Change_Self_Speed(var);
 
-        float _a = 1 - var;
-
-        sp_fade.color = new Color(0, 0, 0, _a * 0.5f);
+        sp_fade.color = new Color(0, 0, 0, (1 - var) * 0.5f);
     }
 
     void Called_Func()
