@@ -124,11 +124,11 @@ public class Element : MonoBehaviour {
 
 	public void Destruct()
 	{
-		GameObject prefab = Instantiate(blow_prefab, transform.position, Quaternion.identity)as GameObject;
-		GameObject prefsp = Instantiate(spark_prefab, transform.position, Quaternion.identity)as GameObject;
+		GameObject blow = Instantiate(blow_prefab, transform.position, Quaternion.identity)as GameObject;
+		GameObject spark = Instantiate(spark_prefab, transform.position, Quaternion.identity)as GameObject;
 
-		prefab.particleSystem.Play();
-		prefsp.particleSystem.Play();
+		blow.particleSystem.Play();
+		spark.particleSystem.Play();
 
 		// Disabling the collider keeps the border from calling Destruct a second time.
 		collider2D.enabled = false;
@@ -150,9 +150,9 @@ public class Element : MonoBehaviour {
 
 		// Effects are removed after two seconds, while the element itself lives on for
 		// time_to_destroy.
-		Destroy(prefab, 2);
+		Destroy(blow, 2);
 
-		Destroy(prefsp,2);
+		Destroy(spark,2);
 
 		Destroy(gameObject, time_to_destroy);
 	}

@@ -737,12 +737,12 @@ public class MENU : MonoBehaviour
             }
         }
         if (Network_Connection) {
-					int _show = PlayerPrefs.GetInt ("start_show_banner");
-					if (_show > 3) {
+					int show_count = PlayerPrefs.GetInt ("start_show_banner");
+					if (show_count > 3) {
 							AdMobAndroid.createBanner( "YOUR_ADMOB_BANNER_ID", AdMobAndroidAd.SMART_BANNER, AdMobAdPlacement.TOP_CENTER);
 					}else{
-							_show++;
-							PlayerPrefs.SetInt ("start_show_banner", _show);
+							show_count++;
+							PlayerPrefs.SetInt ("start_show_banner", show_count);
 					} 
 				   
         }

@@ -179,9 +179,9 @@ public class Music_Player : MonoBehaviour
     /// <summary>
     /// While the file loads, ready stays false, which blocks other selections and the info panel.
     /// </summary>
-    IEnumerator Get_Data(string str, string _name)
+    IEnumerator Get_Data(string path, string _name)
     {
-        current_track = new WWW("file:///" + str);
+        current_track = new WWW("file:///" + path);
 
         loader_container.SetActive(true);
         ready = false;
@@ -221,10 +221,10 @@ public class Music_Player : MonoBehaviour
             track._name = file_info.Name;
             track._path = file_info.FullName;
 
-            Button but = obj.GetComponent<Button>();
+            Button button = obj.GetComponent<Button>();
 
             // The lambda captures this iteration's track, so each button opens its own file.
-            but.onClick.AddListener(()=>{Set_Button_Event(track._path,track._name,track.rect);});
+            button.onClick.AddListener(()=>{Set_Button_Event(track._path,track._name,track.rect);});
 
             track_count++;
 

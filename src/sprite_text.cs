@@ -73,21 +73,21 @@ public class sprite_text : MonoBehaviour
 
         // Finds the rightmost digit. For three digits at 0, 2 and 4, delta is 2, so centring
         // shifts the container by -2.
-        float _x = -10000;
+        float last_x = -10000;
 
         float first_x = container.GetChild(0).localPosition.x;
 
         foreach (Transform child in container)
         {
-            if (child.localPosition.x > _x)
+            if (child.localPosition.x > last_x)
             {
-                _x = child.localPosition.x;
+                last_x = child.localPosition.x;
             }
         }
 
         container.localPosition = new Vector3(0, 0, 0);
 
-        float delta = (_x - first_x)/2;
+        float delta = (last_x - first_x)/2;
 
         if (centering)
 		{

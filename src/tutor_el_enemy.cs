@@ -28,9 +28,9 @@ public class tutor_el_enemy : MonoBehaviour
                 _text.transform.localScale = new Vector3(0.068f, -0.068f, 0.068f);
             }
 
-            int _value = PlayerPrefs.GetInt("tutor_2");
-            _value++;
-            PlayerPrefs.SetInt("tutor_2", _value);
+            int hint_count = PlayerPrefs.GetInt("tutor_2");
+            hint_count++;
+            PlayerPrefs.SetInt("tutor_2", hint_count);
         }
     }
 }
