@@ -41,7 +41,7 @@ public class Menu_Tests : Game_Test
 
 	static string Score() { return Find<TextMesh>("3Dtext_current").text; }
 
-	// J13: replay after a loss starts a new game at score 0.
+	// Replay after a loss starts a new game at score 0.
 	[Fact]
 	public void Replay_Starts_New_Game()
 	{
@@ -56,7 +56,7 @@ public class Menu_Tests : Game_Test
 		Assert.Null(GameObject.Find("replay"));
 	}
 
-	// J14: home after a loss shows the main menu again.
+	// Home after a loss shows the main menu again.
 	[Fact]
 	public void Home_Shows_Main_Menu()
 	{
@@ -71,7 +71,7 @@ public class Menu_Tests : Game_Test
 		Assert.Null(GameObject.Find("replay"));
 	}
 
-	// J15: a finished rewarded video resumes the lost game with its score, speed and spawn rate.
+	// A finished rewarded video resumes the lost game with its score, speed and spawn rate.
 	[Fact]
 	public void Video_Continues_Lost_Game()
 	{
@@ -92,7 +92,7 @@ public class Menu_Tests : Game_Test
 		Assert.Equal(1, Saved("continue_used"));
 	}
 
-	// J16: pause stops time and lowers the music, the music list opened first from pause shows its rows, resume restores both.
+	// Pause stops time and lowers the music, the music list opened first from pause shows its rows, resume restores both.
 	[Fact]
 	public void Pause_And_Resume()
 	{
@@ -113,7 +113,7 @@ public class Menu_Tests : Game_Test
 		Assert.True(Game_Manager.game_ready);
 	}
 
-	// J17: the music list shows a row for the big mp3 and plays it looped; close is ignored while loading or with info open.
+	// The music list shows a row for the big mp3 and plays it looped; close is ignored while loading or with info open.
 	[Fact]
 	public void Music_List_Plays_Chosen_Track()
 	{
@@ -134,7 +134,7 @@ public class Menu_Tests : Game_Test
 		Directory.Delete(dir, true);
 	}
 
-	// J18: a playing track drives Music_Effect, the column glow and the background figures.
+	// A playing track drives Music_Effect, the column glow and the background figures.
 	[Fact]
 	public void Music_Pulses_Visuals()
 	{
@@ -147,7 +147,7 @@ public class Menu_Tests : Game_Test
 		Directory.Delete(dir, true);
 	}
 
-	// J19: the background tiles scroll down and wrap; the colour event recolours the contours.
+	// The background tiles scroll down and wrap; the colour event recolours the contours.
 	[Fact]
 	public void Background_Scrolls_And_Wraps()
 	{
@@ -161,7 +161,7 @@ public class Menu_Tests : Game_Test
 		Assert.Equal("RGBA(1, 0.5, 1, 5)", Find<SpriteRenderer>("contour").color.ToString());
 	}
 
-	// J20: unpaid store buys nothing; a held purchase restores no-ads once, with one banner.
+	// Unpaid store buys nothing; a held purchase restores no-ads once, with one banner.
 	[Fact]
 	public void No_Ads_Purchase()
 	{
@@ -177,7 +177,7 @@ public class Menu_Tests : Game_Test
 		Assert.Equal("restore_banner(Clone)", Assert.Single(UnityEngine.Object.FindObjectsOfType<Restore_Banner>()).name);
 	}
 
-	// J21: leaderboard, achievements, share and rate us reach their services.
+	// Leaderboard, achievements, share and rate us reach their services.
 	[Fact]
 	public void Social_Buttons_Report()
 	{
@@ -196,7 +196,7 @@ public class Menu_Tests : Game_Test
 		Assert.Contains("[url] market://details?id=", log);
 	}
 
-	// J22: the modes panel slides in, blocks menu taps, and closes with close_modes or classic.
+	// The modes panel slides in, blocks menu taps, and closes with close_modes or classic.
 	[Fact]
 	public void Modes_Panel_Opens_And_Closes()
 	{
@@ -219,7 +219,7 @@ public class Menu_Tests : Game_Test
 		Assert.True(music.mute);
 	}
 
-	// J23: the editor's calls switch music, set the mode flags and lay out digits.
+	// The editor's calls switch music, set the mode flags and lay out digits.
 	[Fact]
 	public void Editor_Calls_Work()
 	{
@@ -252,7 +252,7 @@ public class Menu_Tests : Game_Test
 		Assert.Equal(-2f, container.localPosition.x, 3);
 	}
 
-	// J24: the backdrop is scaled to fill the screen.
+	// The backdrop is scaled to fill the screen.
 	[Fact]
 	public void Backdrop_Fills_Screen()
 	{

@@ -18,7 +18,7 @@ public class Play_Tests : Game_Test
 		Program.Tap(3.4f, enemy.transform.position.y);
 	}
 
-	// J1: after the splash the menu is live, shows the saved high score, plays music and signs in.
+	// After the splash the menu is live, shows the saved high score, plays music and signs in.
 	[Fact]
 	public void Launch_Shows_Menu()
 	{
@@ -33,7 +33,7 @@ public class Play_Tests : Game_Test
 		Assert.Contains("[social] signed in", output.ToString());
 	}
 
-	// J2: the sound button mutes both sources and greys its icon; a second tap restores them.
+	// The sound button mutes both sources and greys its icon; a second tap restores them.
 	[Fact]
 	public void Sound_Toggles()
 	{
@@ -48,7 +48,7 @@ public class Play_Tests : Game_Test
 		Assert.Equal(on, menu.sound_rend.color);
 	}
 
-	// J3: the first play drops the tutor piece in column 0, stops it under the fade, and dragging it home starts the game.
+	// The first play drops the tutor piece in column 0, stops it under the fade, and dragging it home starts the game.
 	[Fact]
 	public void First_Play_Runs_Tutorial()
 	{
@@ -70,7 +70,7 @@ public class Play_Tests : Game_Test
 		Assert.Contains(Pieces(), p => p.name.StartsWith("piece_"));
 	}
 
-	// J4: pieces spawn over a column and fall, and every 2 s the speed rises and the spawn time falls by the band's steps.
+	// Pieces spawn over a column and fall, and every 2 s the speed rises and the spawn time falls by the band's steps.
 	[Fact]
 	public void Play_Spawns_Falling_Pieces()
 	{
@@ -85,7 +85,7 @@ public class Play_Tests : Game_Test
 		Assert.Equal(1.384f, Game_Manager.spawn_time, 4);
 	}
 
-	// J5: a dragged piece follows the finger's column, also when released beside them; dropped over its own collector's column it is boosted.
+	// A dragged piece follows the finger's column, also when released beside them; dropped over its own collector's column it is boosted.
 	[Fact]
 	public void Drag_Moves_Piece()
 	{
@@ -108,7 +108,7 @@ public class Play_Tests : Game_Test
 		Assert.False(el.can_drag);
 	}
 
-	// J6: steered pieces raise the score text, and a piece reaching another colour's collector ends the game.
+	// Steered pieces raise the score text, and a piece reaching another colour's collector ends the game.
 	[Fact]
 	public void Collect_Scores_Or_Ends_Game()
 	{
@@ -121,7 +121,7 @@ public class Play_Tests : Game_Test
 		Assert.NotNull(GameObject.Find("replay"));
 	}
 
-	// J7: three pieces steered in the far band show "3X" and the third collect scores 3.
+	// Three pieces steered in the far band show "3X" and the third collect scores 3.
 	[Fact]
 	public void Combo_Shows_Text_And_Multiplies()
 	{
@@ -132,7 +132,7 @@ public class Play_Tests : Game_Test
 		Assert.Equal(5, Game_Manager.score);
 	}
 
-	// J8: the first three enemies show the hint; tapping one ends the game.
+	// The first three enemies show the hint; tapping one ends the game.
 	[Fact]
 	public void Enemy_Tap_Ends_Game()
 	{
@@ -150,7 +150,7 @@ public class Play_Tests : Game_Test
 		Assert.NotNull(GameObject.Find("replay"));
 	}
 
-	// J9: 22 s in, two collectors exchange columns after the warning, and their lasers burst a piece for 5 points and a text.
+	// 22 s in, two collectors exchange columns after the warning, and their lasers burst a piece for 5 points and a text.
 	[Fact]
 	public void Collectors_Swap()
 	{
@@ -166,7 +166,7 @@ public class Play_Tests : Game_Test
 		Assert.All(gm._matchers, m => Assert.Equal(gm.columns[m.column_index].position.x, m.transform.position.x, 3));
 	}
 
-	// J10: 30 s in, the collectors move to the top and new pieces rise from below.
+	// 30 s in, the collectors move to the top and new pieces rise from below.
 	[Fact]
 	public void Gravity_Flips()
 	{
@@ -179,7 +179,7 @@ public class Play_Tests : Game_Test
 		Assert.InRange(Pieces().Except(old).Single().transform.position.y, -7.1f, -2);
 	}
 
-	// J9, J15: a loss during the swap warning, then a video, resumes at the game's speed and spawn rate, not the warning's.
+	// A loss during the swap warning, then a video, resumes at the game's speed and spawn rate, not the warning's.
 	[Fact]
 	public void Loss_During_Swap_Continues_At_Game_Speed()
 	{
@@ -197,7 +197,7 @@ public class Play_Tests : Game_Test
 		Assert.True(Game_Manager.spawn_time <= spawn);
 	}
 
-	// J10: a loss early in the flip stops its move, spawning and flip, so the next game's pieces fall down to the collectors.
+	// A loss early in the flip stops its move, spawning and flip, so the next game's pieces fall down to the collectors.
 	[Fact]
 	public void Loss_During_Flip_Keeps_Direction()
 	{
@@ -214,7 +214,7 @@ public class Play_Tests : Game_Test
 		Assert.Equal(-5.1f, GameObject.Find("matchers").transform.position.y, 3);
 	}
 
-	// J11: 40 s in, the slow zone slides in, pieces inside it move at 0.6 speed and combos pause.
+	// 40 s in, the slow zone slides in, pieces inside it move at 0.6 speed and combos pause.
 	[Fact]
 	public void Slow_Motion_Zone()
 	{
@@ -230,7 +230,7 @@ public class Play_Tests : Game_Test
 		Assert.Equal(0.06f * Game_Manager.global_speed, piece.position.y - y, 2);
 	}
 
-	// J12: a loss shows the game-over buttons, saves and reports the new high score, and shows the banner ad.
+	// A loss shows the game-over buttons, saves and reports the new high score, and shows the banner ad.
 	[Fact]
 	public void Game_Over_Shows_Score_And_Saves_It()
 	{
