@@ -43,7 +43,7 @@ public class Game_Manager : MonoBehaviour {
 						elements_pref_enemy;
 	// BACKGROUND
 	public Transform spawn_back_pos;
-	public GameObject[] backpieces;
+	public GameObject[] back_objs;
 	// ------------
 	// ASSETS
 	public GameObject background;
